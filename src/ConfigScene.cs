@@ -55,8 +55,8 @@ namespace QuickEscaper.Game
 		/// </summary>
 		public void Updata(KeyboardEvent e)
 		{
-			// キーを割り当てる対象が無ければ
-			if (changeTarget == null)
+			// キーを割り当てる対象が無く、離し待ちでもなければ
+			if (changeTarget == null && !changeWait)
 			{
 				// メニューの入力を調べる
 				SelectMenuChange(e);
@@ -64,7 +64,7 @@ namespace QuickEscaper.Game
 				MenuSelectEvent(e);
 			}
 
-			// キーを割り当てる対象があれば
+			// キーを割り当てる対象があるか、離し待ちなら
 			else
 			{
 				// 変更待ちなら

@@ -26,7 +26,7 @@ namespace QuickEscaper.Game
         /// <typeparam name="TEnum">列挙型の型</typeparam>
         /// <param name="text">パースする対象の文字列</param>
         /// <returns>列挙型の値</returns>
-        public static TEnum Parse<TEnum>(string text)
+        public static TEnum Parse<TEnum>(this string text)
             where TEnum : struct
         {
             // Matching is case-sensitive, and text naming no member throws rather than returning a
