@@ -22,9 +22,9 @@ namespace SharpDX.WIC
 
     public class BitmapFrameDecode
     {
-        internal readonly Bitmap Image;
+        internal readonly Image Image;
 
-        internal BitmapFrameDecode(Bitmap image)
+        internal BitmapFrameDecode(Image image)
         {
             this.Image = image;
         }
@@ -32,14 +32,11 @@ namespace SharpDX.WIC
 
     public class BitmapDecoder : IDisposable
     {
-        readonly Bitmap image;
+        readonly Image image;
 
         public BitmapDecoder(ImagingFactory factory, Stream stream, DecodeOptions options)
         {
-            using (var decoded = Image.FromStream(stream))
-            {
-                this.image = new Bitmap(decoded);
-            }
+            this.image = Image.FromStream(stream);
         }
 
         public BitmapFrameDecode GetFrame(int index)
