@@ -135,12 +135,13 @@ namespace QuickEscaper.Game
 				ItemState.Instance.Updata();
 
 				// 全てのキャラの更新
-				for (int i = 0; i < EnemyState.List.Count; i++)
+				for (int i = EnemyState.List.Count - 1; i >= 0; i--)
 				{
-					// Loops by index on Count so the lists can change length during updates.
+					// Loops backwards by index, so an entry that removes itself during its update
+					// makes none after it skip this frame.
 					EnemyState.List[i].Updata();
 				}
-				for (int i = 0; i < EnemyShotState.List.Count; i++)
+				for (int i = EnemyShotState.List.Count - 1; i >= 0; i--)
 				{
 					EnemyShotState.List[i].Updata();
 				}

@@ -62,7 +62,7 @@ namespace QuickEscaper.Game
         //Direct2Dはbitmap.pngを読み込めない
         public Bitmap LoadImage(DisplayRenderer dr)
         {
-            using (var s = new FileStream(this.Path, FileMode.Open))
+            using (var s = new FileStream(this.Path, FileMode.Open, FileAccess.Read))
             using (var f = new ImagingFactory())
             using (var d = new BitmapDecoder(f, s, DecodeOptions.CacheOnDemand))
             using (var c = new FormatConverter(f))

@@ -265,8 +265,9 @@ namespace QuickEscaper.Game
             public override int Score { get { return 5; } }
 
             /// <summary>
-            /// Hops over 19 frames. It rises 10+9+…+1 = 55 and falls 9+8+…+1 = 45, so each cycle it
-            /// ends 10 pixels higher. It rests until Time reaches 30, then restarts.
+            /// Hops over 18 frames. Time is already 1 on its first action, so it rises 9+8+…+1 = 45
+            /// and falls the same 45, landing where it started. It rests until Time reaches 30, then
+            /// restarts.
             /// </summary>
             public override void UpdataAction()
             {

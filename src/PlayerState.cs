@@ -271,6 +271,7 @@ namespace QuickEscaper.Game
 		public void InitNextFloorTime()
 		{
 			CanJump = true;
+			Gravity = 0;
 			InvinsibleTime = 0;
 			IsWeaponVisible = false;
 			UseWeaponTime = 0;

@@ -67,7 +67,10 @@ namespace QuickEscaper.Tests
         public void TitleMenuWrapsAndOpensScenes()
         {
             Display.Instance.Scene = new TitleScene();
-            render.Invoke(Display.Instance, null);
+            using (File.OpenRead("リソース/title.png"))
+            {
+                render.Invoke(Display.Instance, null);
+            }
             Frames(2, Keys.Down);
             Frame(Keys.Z);
             Assert.IsType<ConfigScene>(Display.Instance.Scene);
@@ -131,7 +134,7 @@ namespace QuickEscaper.Tests
             StartFloor(0);
             Player.X = 360;
             var time = Player.Time;
-            Frame(Keys.Up);
+            Frame(Keys.Up, Keys.Z);
             Assert.Equal(1, Player.Floor);
             Assert.Equal(1, Player.Score);
             Assert.Equal(time - 1 + 180, Player.Time);
@@ -139,6 +142,7 @@ namespace QuickEscaper.Tests
             Assert.True(DoorState.Instance.IsClose);
             Player.X = 360;
             Frame();
+            Assert.Equal(200, Player.Y);
             Frame(Keys.Up);
             Assert.Equal(1, Player.Floor);
             Player.X = 20;
@@ -207,12 +211,11 @@ namespace QuickEscaper.Tests
             StartFloor(0);
             EnemyShotState.List.Add(new EnemyShotState(Player.X, Player.Y, Direction.Right));
             EnemyShotState.List.Add(new EnemyShotState(1, 0, Direction.Left));
+            EnemyShotState.List.Add(new EnemyShotState(389, 0, Direction.Right));
+            EnemyShotState.List.Add(new EnemyShotState(100, 0, Direction.Right));
             Frame();
             Assert.Equal(2, Player.Hp);
-            Assert.Single(EnemyShotState.List);
-            EnemyShotState.List.Add(new EnemyShotState(389, 0, Direction.Right));
-            Frame();
-            Assert.Single(EnemyShotState.List);
+            Assert.Equal(2, EnemyShotState.List.Count);
         }
 
         [Fact]
