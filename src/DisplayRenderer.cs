@@ -63,7 +63,7 @@ namespace QuickEscaper.Game
         {
             // The 440x340 layout box matches the window size, so text wraps only at the window
             // edge.
-            var layout = new RectangleF(x, y, 440, 340);
+            var layout = new RectangleF(x, y, Display.DefaultWidth, Display.DefaultHeight);
             Brush.Color = color;
             // The shared transform may still hold a mirror left by a bitmap draw, so it is reset
             // to identity first.

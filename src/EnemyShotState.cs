@@ -48,7 +48,7 @@ namespace QuickEscaper.Game
             {
                 List.Remove(this);
             }
-            else if (this.X > 400 - this.Width)
+            else if (this.X > ActionPart.MapRight - this.Width)
             {
                 List.Remove(this);
             }

@@ -301,9 +301,9 @@ namespace QuickEscaper.Game
                     this.X = 0;
                     this.Direction = Direction.Right;
                 }
-                else if (this.X > 400 - this.Width)
+                else if (this.X > ActionPart.MapRight - this.Width)
                 {
-                    this.X = 400 - this.Width;
+                    this.X = ActionPart.MapRight - this.Width;
                     this.Direction = Direction.Left;
                 }
             }
@@ -323,9 +323,9 @@ namespace QuickEscaper.Game
                     this.X = 0;
                     this.Direction = Direction.Right;
                 }
-                else if (this.X > 400 - this.Width)
+                else if (this.X > ActionPart.MapRight - this.Width)
                 {
-                    this.X = 400 - this.Width;
+                    this.X = ActionPart.MapRight - this.Width;
                     this.Direction = Direction.Left;
                 }
             }
@@ -377,9 +377,9 @@ namespace QuickEscaper.Game
                     this.X = 0;
                     this.Direction = Direction.Right;
                 }
-                else if (this.X > 400 - this.Width)
+                else if (this.X > ActionPart.MapRight - this.Width)
                 {
-                    this.X = 400 - this.Width;
+                    this.X = ActionPart.MapRight - this.Width;
                     this.Direction = Direction.Left;
                 }
 

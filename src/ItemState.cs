@@ -203,17 +203,17 @@ namespace QuickEscaper.Game
 					// 時間延長
 					case ItemType.TimeHeel:
 						// 時間上限を超えるなら得点に変える
-						if (PlayerState.MaxTime < player.Time + 180)
+						if (PlayerState.MaxTime < player.Time + PlayerState.HeelTime)
 						{
 							player.Score += 200;
 						}
-						player.Time += 180;
+						player.Time += PlayerState.HeelTime;
 						break;
 
 					// ライフ増加
 					case ItemType.LifeHeel:
 						// 残機満タンなら
-						if (player.Hp == 5)
+						if (player.Hp == PlayerState.MaxHp)
 						{
 							player.Score += 200;
 						}
