@@ -182,9 +182,9 @@ namespace QuickEscaper.Game
 					// Tile positions come from the Back frame size, so every tile should share
 					// that size.
 					var size = BitmapResource.Back.GetAtt().FrameSize;
-					float d = x * size.Width + offsetX;
-					float e = y * size.Height + offsetY;
-					mapViewAry2d[x, y].Render(dr, d, e);
+					float drawX = x * size.Width + offsetX;
+					float drawY = y * size.Height + offsetY;
+					mapViewAry2d[x, y].Render(dr, drawX, drawY);
 				}
 			}
 		}

@@ -69,15 +69,15 @@ namespace QuickEscaper.Game
 		/// </summary>
 		private void RenderTimeState(DisplayRenderer dr)
 		{
-			var wide = 60;
-			var high = 15;
+			var gaugeX = 60;
+			var gaugeY = 15;
 
 			// ゲージアイコンの表示
 			dr.DrawBitmap(BitmapResource.Item0, Direction.Right, mapOffsetX, 15);
 			// ゲージ表示枠
-			dr.DrawRectangle(SharpDX.Color.GhostWhite, wide, high, 181, 21);
+			dr.DrawRectangle(SharpDX.Color.GhostWhite, gaugeX, gaugeY, 181, 21);
 			// ゲージの表示
-			dr.FillRectangle(SharpDX.Color.Lime, wide, high, 180 * PlayerState.Instance.TimeScall, 20);
+			dr.FillRectangle(SharpDX.Color.Lime, gaugeX, gaugeY, 180 * PlayerState.Instance.TimeScall, 20);
 		}
 	}
 }

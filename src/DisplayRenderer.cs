@@ -27,7 +27,7 @@ namespace QuickEscaper.Game
         //-------
         private void InitDirect2D(System.IntPtr hwnd, int width, int height)
         {
-            var renderer = new HwndRenderTargetProperties
+            var hwndProperties = new HwndRenderTargetProperties
             {
                 Hwnd = hwnd,
                 PixelSize = new Size2(width, height),
@@ -35,7 +35,7 @@ namespace QuickEscaper.Game
             this.Dx2DFactory = new Factory();
             // Default render target properties are used, so the pixel size given above must match
             // the form's client area or drawing is stretched.
-            this.RenderTarget = new WindowRenderTarget(this.Dx2DFactory, new RenderTargetProperties(), renderer);
+            this.RenderTarget = new WindowRenderTarget(this.Dx2DFactory, new RenderTargetProperties(), hwndProperties);
             this.Brush = new SolidColorBrush(this.RenderTarget, Color.Black);
             // Aliased modes keep pixel art and text edges sharp with no blending.
             this.RenderTarget.AntialiasMode = AntialiasMode.Aliased;
