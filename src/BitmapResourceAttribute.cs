@@ -8,8 +8,6 @@ using SharpDX.WIC;
 using Bitmap = SharpDX.Direct2D1.Bitmap;
 using PixelFormat = SharpDX.WIC.PixelFormat;
 
-using AL = QuickEscaper.Game.AttributeLoader;
-
 namespace QuickEscaper.Game
 {
     static class BitmapResourceEx
@@ -26,7 +24,7 @@ namespace QuickEscaper.Game
         /// Filled once from the attributes on the enum members and indexed by the enum value, so
         /// those values must run from zero without gaps.
         /// </summary>
-        static BitmapResourceAttribute[] ary = AL.LoadFromEnumAll<BitmapResource, BitmapResourceAttribute>();
+        static BitmapResourceAttribute[] ary = AttributeLoader.LoadFromEnumAll<BitmapResource, BitmapResourceAttribute>();
         public static BitmapResourceAttribute GetAtt(BitmapResource e) { return ary[(int)e]; }
 
 

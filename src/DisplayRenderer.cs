@@ -4,7 +4,6 @@ using SharpDX.DirectWrite;
 
 using Factory = SharpDX.Direct2D1.Factory;
 using Color = SharpDX.Color;
-using Color4 = SharpDX.Color4;
 
 using TextFactory = SharpDX.DirectWrite.Factory;
 

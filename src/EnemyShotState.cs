@@ -33,8 +33,7 @@ namespace QuickEscaper.Game
             var ps = PlayerState.Instance;
             if (ps.IsNotInvinsibleTime)
             {
-                var b = ps.BodyRect;
-                if (b.Intersects(this.BodyRect))
+                if (ps.BodyRect.Intersects(this.BodyRect))
                 {
                     ps.AddDagame();
                 }

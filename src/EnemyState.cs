@@ -209,8 +209,7 @@ namespace QuickEscaper.Game
                 var ps = PlayerState.Instance;
                 if (ps.IsNotInvinsibleTime)
                 {
-                    var b = ps.BodyRect;
-                    if(b.Intersects(this.BodyRect))
+                    if(ps.BodyRect.Intersects(this.BodyRect))
                     {
                         // Touching the body hurts the player only while the player is not
                         // invincible.

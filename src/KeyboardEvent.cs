@@ -12,7 +12,7 @@ namespace QuickEscaper.Game
 		/// shares this one device.
 		/// </summary>
 		public static readonly KeyboardEvent Instance = new KeyboardEvent();
-		SharpDX.DirectInput.Keyboard keyboard;
+		Keyboard keyboard;
 		KeyboardState keyboardState;
 
 		/// <summary>
@@ -26,7 +26,7 @@ namespace QuickEscaper.Game
 		private KeyboardEvent()
 		{
 			var dinput = new DirectInput();
-			keyboard = new SharpDX.DirectInput.Keyboard(dinput);
+			keyboard = new Keyboard(dinput);
 			keyboardState = new KeyboardState();
 			keyboard.Acquire();
 		}
